@@ -58,7 +58,7 @@ public class hangarItem : MonoBehaviour {
 		col.a = value;
 		bgSprite.color = col;
 		
-		if(X.i.hangarShip[id]==shipStatus.PURCHASED || X.i.hangarShip[id]==shipStatus.EQUIPPED) {
+		if(X.i.hangarShip[id]==shipStatus.OWNED || X.i.hangarShip[id]==shipStatus.EQUIPPED) {
 			shipSprite.color = col;		
 		}
 		else {
@@ -106,7 +106,7 @@ public class hangarItem : MonoBehaviour {
 		
 		Debug.Log("update status " + id);
 		
-		if(X.i.hangarShip[id]==shipStatus.PURCHASED) {
+		if(X.i.hangarShip[id]==shipStatus.OWNED) {
 			shipPrice.gameObject.SetActive(false);
 			select3.gameObject.SetActive(true);
 			questionMark.gameObject.SetActive(false);

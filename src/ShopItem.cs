@@ -41,6 +41,13 @@ public class shopItem : MonoBehaviour {
 	}
 		
 	public void purchase() {
+		if(Billing.Store.Purchase(googleID)) {
+			if(googleID.Equals("sk.dallefen.stardrives.coins_2")) X.i.X2 = true;
+			else if(googleID.Equals("sk.dallefen.stardrives.coins_3")) X.i.X3 = true;
+			else if(googleID.StartsWith("sk.dallefen.stardrives.coins_4")) X.i.X5 = true;
+			X.i.saveData();
+			CheckOwned();
+		}
 	}
 	
 	

@@ -200,6 +200,9 @@ public class X : MonoBehaviour {
 	}
 	
 	public void coinsClick(){
+		setReturnMode();
+		exitMode();
+		shopObj.SetActive(true);
 	}
 	
 	public void setReturnMode(){

@@ -44,9 +44,9 @@ public class hangar : MonoBehaviour, IScreen {
 		initItems();
 		updateBuyAchievement();
 		select = 0;
-		// Stat values for ship 0 at start. Update recomputes them on scroll with its own formulas.
-		statText[1].text = (int)(Mathf.Pow(X.i.shipStat[select].maxSpeed, 4)*100) + "";
-		statText[3].text = (int)((1.5f-Mathf.Sqrt(X.i.shipStat[select].minSpeed))*100) + "";
+		// Stat values for ship 0 at start, by the same formulas Update uses on scroll.
+		statText[1].text = (int)(Mathf.Pow(X.i.shipStat[select].maxSpeed, 3)*100) + "";
+		statText[3].text = (int)((1.2f-X.i.shipStat[select].minSpeed)*100) + "";
 		statText[5].text = X.i.shipStat[select].lives + "";
 	}
 

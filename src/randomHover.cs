@@ -24,7 +24,7 @@ public class randomHover : MonoBehaviour {
 		resetValues();
 	}
 	
-	void onEnable() {
+	void OnEnable() {
 		lastPosition = defaultPosition;
 		resetValues();
 	}

@@ -29,8 +29,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static List<Collider> Active() =>
-			Host.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).ToList();
 	}
 
 	public class SphereCollider : Collider
@@ -55,7 +53,7 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 		{
 			hit = new RaycastHit { distance = float.MaxValue };
-			foreach (Collider c in Collider.Active())
+			foreach (Collider c in Host.Active<Collider>())
 			{
 				Vector3 toCenter = c.center - ray.origin;
 				float along = Vector3.Dot(toCenter, ray.direction);
@@ -86,8 +84,7 @@ namespace UnityEngine
 	/// <summary>An orthographic camera: 1920 world units across the screen's width, looking along +z.</summary>
 	public class Camera : Behaviour
 	{
-		public static Camera main =>
-			Host.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+		public static Camera main => Host.Active<Camera>().FirstOrDefault();
 
 		public Ray ScreenPointToRay(Vector3 screen)
 		{
@@ -105,10 +102,9 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool isPlaying { get; private set; }
-		public AudioClip lastOneShot { get; private set; }
 		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
-		public void PlayOneShot(AudioClip shot, float volumeScale) => lastOneShot = shot;
+		public void PlayOneShot(AudioClip shot, float volumeScale) { }
 	}
 
 	public class ParticleSystem : Component
@@ -148,7 +144,6 @@ namespace UnityEngine
 
 		public Color GetColor(string property) => colors.TryGetValue(property, out Color c) ? c : default;
 		public void SetColor(string property, Color color) => colors[property] = color;
-		public Vector2 GetTextureOffset(string property) => offsets.TryGetValue(property, out Vector2 v) ? v : Vector2.zero;
 		public void SetTextureOffset(string property, Vector2 offset) => offsets[property] = offset;
 	}
 

@@ -57,7 +57,7 @@ namespace UnityEngine
 			Time.deltaTime = Time.smoothDeltaTime = FrameTime * Time.timeScale;
 			clock += Time.deltaTime;
 			StepPhysics();
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in Active<MonoBehaviour>())
 			{
 				if (!b.isLive) continue;
 				if (!b.started)
@@ -98,7 +98,7 @@ namespace UnityEngine
 		/// <summary>The app goes to the background.</summary>
 		public static void Pause()
 		{
-			foreach (MonoBehaviour b in Behaviours()) b.Call("OnApplicationPause", true);
+			foreach (MonoBehaviour b in Active<MonoBehaviour>()) b.Call("OnApplicationPause", true);
 		}
 
 		/// <summary>The objects of the scene, depth first in the order they were made.</summary>
@@ -115,8 +115,8 @@ namespace UnityEngine
 			}
 		}
 
-		static List<MonoBehaviour> Behaviours() =>
-			SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList();
+		/// <summary>The components of a type on the scene's active objects.</summary>
+		internal static List<T> Active<T>() => SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToList();
 
 		internal static void Activate(GameObject go)
 		{
@@ -128,7 +128,7 @@ namespace UnityEngine
 		static void Activate(List<GameObject> tops)
 		{
 			var list = new List<MonoBehaviour>();
-			foreach (GameObject top in tops) Collect(top.transform, list);
+			foreach (GameObject top in tops) Collect(top.transform, list, true);
 			foreach (MonoBehaviour b in list)
 			{
 				if (b.awoken || !b.gameObject.live) continue;
@@ -143,18 +143,18 @@ namespace UnityEngine
 			}
 		}
 
-		static void Collect(Transform t, List<MonoBehaviour> list)
+		static void Collect(Transform t, List<MonoBehaviour> list, bool activeOnly)
 		{
-			if (!t.gameObject.activeSelf) return;
+			if (activeOnly && !t.gameObject.activeSelf) return;
 			list.AddRange(t.gameObject.GetComponents<MonoBehaviour>());
-			foreach (Transform child in t) Collect(child, list);
+			foreach (Transform child in t) Collect(child, list, activeOnly);
 		}
 
 		/// <summary>Behaviours of a tree that left the scene stop, and so do their coroutines.</summary>
 		internal static void Deactivate(GameObject go)
 		{
 			var list = new List<MonoBehaviour>();
-			CollectAll(go.transform, list);
+			Collect(go.transform, list, false);
 			foreach (MonoBehaviour b in list)
 			{
 				if (!b.isLive) continue;
@@ -164,17 +164,11 @@ namespace UnityEngine
 			}
 		}
 
-		static void CollectAll(Transform t, List<MonoBehaviour> list)
-		{
-			list.AddRange(t.gameObject.GetComponents<MonoBehaviour>());
-			foreach (Transform child in t) CollectAll(child, list);
-		}
-
 		// Overlapping spheres with a Rigidbody on one side send OnTriggerEnter once and
 		// OnTriggerExit when they part, to each collider's object and its Rigidbody's object.
 		static void StepPhysics()
 		{
-			List<Collider> cols = Collider.Active();
+			List<Collider> cols = Active<Collider>();
 			contacts.RemoveWhere(p => !cols.Contains(p.Item1) || !cols.Contains(p.Item2));
 			for (int i = 0; i < cols.Count; i++)
 			{

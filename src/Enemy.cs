@@ -65,7 +65,7 @@ public class Enemy : MonoBehaviour {
         }
         _transform.rotation = Quaternion.Euler(0, 0, -90 + 180 * randDir);
         // Start 100 units left of targetX; Update eases it back in over animDuration seconds.
-        model.localPosition = new Vector3(model.localPosition.x - 100, model.localPosition.y, -altitude);
+        model.localPosition = new Vector3(targetX - 100, model.localPosition.y, -altitude);
         startX = model.localPosition.x;
         animTime = 0;
 

@@ -15,7 +15,8 @@ public class GameResult : MonoBehaviour, IScreen {
     public ranks ranksScript;
 
     /// <summary>
-    /// Never set to true in this class, so the revive branch of setButtons counts every new record.
+    /// Set when the run before a revive already made a new record, so the revive branch of
+    /// setButtons does not count that record twice.
     /// </summary>
     private bool recordBeforeRevive;
     tk2dAlphaControl rankAlphaControl;
@@ -132,7 +133,7 @@ public class GameResult : MonoBehaviour, IScreen {
             leaderboardButton.SetActive(true);
         }
         else {
-            if (X.i.newRecord) X.i.recordsInRow += 1;
+            if (X.i.newRecord) { X.i.recordsInRow += 1; recordBeforeRevive = true; }
             else recordBeforeRevive = false;
             reviveButton.SetActive(true);
             achievementButton.SetActive(false);

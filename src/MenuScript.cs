@@ -51,7 +51,7 @@ public class MenuScript : MonoBehaviour, IScreen
 		instructionsAlpha = btnInstructions.GetComponent <tk2dAlphaControl> ();
 		planetAlpha = planet.GetComponent <tk2dAlphaControl> ();
 		
-		// These are prepared before showScreen, started below, fades them.
+		// These are prepared before showScreen, started in OnEnable, fades them.
 		newGameAlpha.initLists ();
 		settingsBtnAlpha.initLists ();
 		scoreAlpha.initLists ();
@@ -64,8 +64,6 @@ public class MenuScript : MonoBehaviour, IScreen
 		
 		// 0.75 is the shine's rest position; AnimateShine sweeps from it and returns to it.
 		titleShine.material.SetTextureOffset ("_Mask", new Vector2 (0.75f, 0f));
-		
-		StartCoroutine (showScreen ());
 		
 		if (X.music)
 		{
@@ -202,6 +200,8 @@ public class MenuScript : MonoBehaviour, IScreen
 	
 	IEnumerator ShowSettings ()
 	{
+		// Held true until the settings fade in, so no other click or Back overlaps the swap.
+		X.animating = true;
 		X.mode = 1;
 		float fadeTime = 0.3f;
 		
@@ -222,6 +222,7 @@ public class MenuScript : MonoBehaviour, IScreen
 		
 		StartCoroutine (settingsAlpha.Fade (0f, 1f, fadeTime));
 		StartCoroutine (backAlpha.Fade (0f, 1f, fadeTime));
+		X.animating = false;
 		
 		yield return new WaitForSeconds (0.2f);
 	}

@@ -45,6 +45,8 @@ public class Player : MonoBehaviour
 				currentPlayer = ship [i];
 				game.setShipStats (i);
 				warp.Clear ();
+				bloom_1.Clear ();
+				bloom_2.Clear ();
 				foreach (Transform child in currentPlayer.transform)
 				{
 					if (child.name.Contains ("warp"))

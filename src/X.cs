@@ -256,8 +256,7 @@ public class X : MonoBehaviour {
 	
 	/// <summary>
 	/// fadeOut true runs alpha from 1 to 0. Every sprite gets the first sprite's colour with the
-	/// new alpha. The loop advances in fixed 0.03 s steps, so the last alpha set is from the last
-	/// step below duration.
+	/// new alpha. The loop advances in fixed 0.03 s steps, and the target alpha is set after them.
 	/// </summary>
 	public IEnumerator foregroundFadeOut(bool fadeOut, float duration){
 		float startA = 0;
@@ -275,6 +274,10 @@ public class X : MonoBehaviour {
 			}
 			time += 0.03f;
 			yield return new WaitForSeconds(0.03f);
+		}
+		col.a = targetA;
+		for(int i = 0; i < foregrounds.Length; i++){
+			foregrounds[i].color = col;
 		}
 	}
 	
@@ -360,7 +363,7 @@ public class X : MonoBehaviour {
 		if(File.Exists(getSaveFilePath())) {
 			IFormatter formatter = new BinaryFormatter();
 			formatter.Binder = new SaveDataBinder();
-			Stream stream = File.Open(getSaveFilePath(), FileMode.Open);
+			using Stream stream = File.Open(getSaveFilePath(), FileMode.Open);
 			record = (int)formatter.Deserialize(stream);
 			coins = (int)formatter.Deserialize(stream);	
 			totalLoops = (int)formatter.Deserialize(stream);			

@@ -264,7 +264,7 @@ public class hangar : MonoBehaviour, IScreen {
 	/// branch, including the not-enough-coins one.
 	/// </summary>
 	public void newGameClick(){
-		if(!X.animating){
+		if(!X.animating && select >= 0 && select < hangarItems.Length){
 			if(X.i.hangarShip[select] == shipStatus.EQUIPPED){
 				X.i.revived = false;
 				X.animating = true;

@@ -96,6 +96,7 @@ public class tk2dAlphaControl : MonoBehaviour {
             time += 0.03f;
             yield return new WaitForSeconds(0.03f);
         }
+        setAlpha(targetA);
     }
 		
 }

@@ -73,6 +73,7 @@ public class JobTests : GameTest
 		Run("press btnBrake", "wait 1", "release btnBrake", "wait 1");
 		Assert.True(Obj("avoid").activeSelf);
 		Assert.True(x.showTutorial);
+		Assert.Equal(0f, Obj("tutSlowDown").GetComponent<tk2dTextMesh>().color.a);
 		Run("wait 8");
 		Assert.False(x.showTutorial);
 		Assert.True(Obj("score").activeSelf);
@@ -208,6 +209,9 @@ public class JobTests : GameTest
 		Assert.False(Obj("result").activeSelf);
 		Assert.Equal(0, x.gameScript.loops);
 		Assert.Equal("3", x.gameScript.livesTxt.text);
+		Transform ship = x.gameScript.player.currentPlayer.transform;
+		Assert.Equal(new[] { ship.FindChild("bloom").GetComponent<MeshRenderer>().material }, x.gameScript.player.bloom_1);
+		Assert.Equal(new[] { ship.FindChild("mirrorShadow/bloom").GetComponent<MeshRenderer>().material }, x.gameScript.player.bloom_2);
 	}
 
 	[Fact]

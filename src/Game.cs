@@ -110,7 +110,7 @@ public class Game : MonoBehaviour, IScreen {
     void OnEnable(){
         // Start above soundDistance (300) so no proximity sound plays before enemies report.
         enemyDistance = 1000;
-        X.mode = 2;
+        X.mode = X.MODE_GAME;
         // Must run before AddEnemy below, because it deactivates the whole pool.
         ResteGame();
         X.i.coinsObj.SetActive(true);

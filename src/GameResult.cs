@@ -47,7 +47,7 @@ public class GameResult : MonoBehaviour, IScreen {
     }
 
     void OnEnable() {
-        X.mode = 3;
+        X.mode = X.MODE_GAME_RESULT;
 
         // Must run before record.SetActive(false) and before recordAnimation sets its alpha.
         recordAlphaControl.initLists();
@@ -115,7 +115,7 @@ public class GameResult : MonoBehaviour, IScreen {
         buttonAlphaControl.setAlpha(0.1f);
         bestScoreAlphaControl.setAlpha(0f);
         scoreTxt.text = "0";
-        bestScore.text = LocalizationManager.i.GetText("BEST_SCORE") + ": " + X.i.record;
+        bestScore.text = LocalizationManager.i.GetText(LString.BEST_SCORE) + ": " + X.i.record;
     }
 
     void setButtons() {

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Main menu screen. X.mode says what Back acts on: 0 quits from the menu, 1 closes settings, 2
-/// leaves the game.
+/// Main menu screen. X.mode says what Back acts on: MODE_MENU quits, MODE_SETTINGS closes
+/// settings, MODE_GAME leaves the game.
 /// </summary>
 public class MenuScript : MonoBehaviour, IScreen
 {
@@ -86,7 +86,7 @@ public class MenuScript : MonoBehaviour, IScreen
 	
 	void OnEnable ()
 	{
-		X.mode = 0;
+		X.mode = X.MODE_MENU;
 		StartCoroutine (showScreen ());
 		titleShine.material.SetTextureOffset ("_Mask", new Vector2 (0.75f, 0f));
 	}
@@ -181,15 +181,15 @@ public class MenuScript : MonoBehaviour, IScreen
 	{
 		if (!X.animating)
 		{
-			if (X.mode == 0)
+			if (X.mode == X.MODE_MENU)
 			{
 				Application.Quit ();
 			}
-			else if (X.mode == 1)
+			else if (X.mode == X.MODE_SETTINGS)
 			{
 				StartCoroutine (HideSettings ());
 			}
-			else if (X.mode == 2)
+			else if (X.mode == X.MODE_GAME)
 			{
 				// Leaving the game hides it and replays the menu intro.
 				StartCoroutine (HideGame ());
@@ -202,7 +202,7 @@ public class MenuScript : MonoBehaviour, IScreen
 	{
 		// Held true until the settings fade in, so no other click or Back overlaps the swap.
 		X.animating = true;
-		X.mode = 1;
+		X.mode = X.MODE_SETTINGS;
 		float fadeTime = 0.3f;
 		
 		StartCoroutine (newGameAlpha.Fade (1f, 0f, fadeTime));
@@ -248,7 +248,7 @@ public class MenuScript : MonoBehaviour, IScreen
 		StartCoroutine (scoreAlpha.Fade (0f, 1f, fadeTime));
 		StartCoroutine (instructionsAlpha.Fade (0f, 1f, fadeTime));
 		StartCoroutine (achievementAlpha.Fade (0f, 1f, fadeTime));
-		X.mode = 0;
+		X.mode = X.MODE_MENU;
 		X.animating = false;
 	}
 	
@@ -301,7 +301,7 @@ public class MenuScript : MonoBehaviour, IScreen
 		}
 
 		yield return new WaitForSeconds (0.2f);
-		X.mode = 0;
+		X.mode = X.MODE_MENU;
 		
 		title.SetActive (true);
 		title.GetComponent <Animation> ().Play ();

@@ -8,8 +8,8 @@ public class shop : MonoBehaviour, IScreen{
 	}
 	
 	void OnEnable() {	
-		// Sets the global mode to 5 each time this screen is enabled.
-		X.mode = 5;
+		// Sets the global mode to the shop each time this screen is enabled.
+		X.mode = X.MODE_SHOP;
 		StartCoroutine(showScreen());
 	}
 	

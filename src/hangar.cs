@@ -181,11 +181,11 @@ public class hangar : MonoBehaviour, IScreen {
 	void updateButton(){		
 		if(select >= 0 && select < hangarItems.Length){
 			if(X.i.hangarShip[select] == shipStatus.OWNED){
-				buttonText.text = LocalizationManager.i.GetText("EQUIP");
+				buttonText.text = LocalizationManager.i.GetText(LString.EQUIP);
 			} else if(X.i.hangarShip[select] == shipStatus.EQUIPPED){
-				buttonText.text = LocalizationManager.i.GetText("PLAY");
+				buttonText.text = LocalizationManager.i.GetText(LString.PLAY);
 			} else {
-				buttonText.text = LocalizationManager.i.GetText("BUY");
+				buttonText.text = LocalizationManager.i.GetText(LString.BUY);
 			}
 		}
 	}

@@ -112,7 +112,7 @@ public class Game : MonoBehaviour, IScreen {
         enemyDistance = 1000;
         X.mode = X.MODE_GAME;
         // Must run before AddEnemy below, because it deactivates the whole pool.
-        ResteGame();
+        ResetGame();
         X.i.coinsObj.SetActive(true);
         StartCoroutine(showScreen());
         playEngineSound(sndLoopIdle);
@@ -270,7 +270,7 @@ public class Game : MonoBehaviour, IScreen {
         }
     }
 
-    void ResteGame(){
+    void ResetGame(){
         paused = false;
         brake = false;
         throttle = false;

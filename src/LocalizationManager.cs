@@ -91,8 +91,8 @@ public class LocalizationManager
 		 	AndroidJavaObject obj_Locale = cls_Locale. CallStatic<AndroidJavaObject> ("getDefault");
 		 	// Asking for the display name in the US locale gives an English name such as "German",
 		 	// which matches the SystemLanguage member names.
-		 	AndroidJavaObject obj_Country = cls_Locale. GetStatic<AndroidJavaObject> ("US");
-		 	osLanguage = obj_Locale. Call <string> ("getDisplayLanguage", obj_Country);
+		 	AndroidJavaObject obj_LocaleUS = cls_Locale. GetStatic<AndroidJavaObject> ("US");
+		 	osLanguage = obj_Locale. Call <string> ("getDisplayLanguage", obj_LocaleUS);
  		}
 		catch
 		{
@@ -121,12 +121,12 @@ public class LocalizationManager
 		
 		initStrings ();
 		
-		string tmp = string.Empty;
+		string languageCode = string.Empty;
 		// Expects a SystemLanguage-style name such as "German", not a code. Unknown names use
 		// English.
-		if (unityLanguages.TryGetValue (currentLanguage, out tmp))
+		if (unityLanguages.TryGetValue (currentLanguage, out languageCode))
 		{
-			_currentLanguage = tmp;
+			_currentLanguage = languageCode;
 		}
 		else
 		{

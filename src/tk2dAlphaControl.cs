@@ -11,8 +11,8 @@ public class tk2dAlphaControl : MonoBehaviour {
 	private List<tk2dBaseSprite> baseSpriteList;
 	private List<tk2dTextMesh> textMeshList;
 	
-	private float[] baseSpriteDefaulAlpha;
-	private float[] textMeshDefaulAlpha;
+	private float[] baseSpriteDefaultAlpha;
+	private float[] textMeshDefaultAlpha;
 	
 	private Color tmpColor;
 			
@@ -52,16 +52,16 @@ public class tk2dAlphaControl : MonoBehaviour {
 	}
 	
 	void setDefaultAlphaValues() {
-		textMeshDefaulAlpha = new float[textMeshList.Count];
-		baseSpriteDefaulAlpha = new float[baseSpriteList.Count];
+		textMeshDefaultAlpha = new float[textMeshList.Count];
+		baseSpriteDefaultAlpha = new float[baseSpriteList.Count];
 		
 		
 		for(int i=0; i<textMeshList.Count; i++) {
-			textMeshDefaulAlpha[i] = textMeshList[i].color.a;
+			textMeshDefaultAlpha[i] = textMeshList[i].color.a;
 		}
 
 		for(int i=0; i<baseSpriteList.Count; i++) {
-			baseSpriteDefaulAlpha[i] = baseSpriteList[i].color.a;
+			baseSpriteDefaultAlpha[i] = baseSpriteList[i].color.a;
 		}
 	}
 	
@@ -70,14 +70,14 @@ public class tk2dAlphaControl : MonoBehaviour {
 			
 			tmpColor = textMeshList[i].color;
 			// Example: baseline 0.8 with alphaValue 0.5 gives 0.4.
-			tmpColor.a = textMeshDefaulAlpha[i] * alphaValue;
+			tmpColor.a = textMeshDefaultAlpha[i] * alphaValue;
 			textMeshList[i].color = tmpColor;
 			
 		}
 
 		for(int i=0; i<baseSpriteList.Count; i++) {		
 			tmpColor = baseSpriteList[i].color;
-			tmpColor.a = baseSpriteDefaulAlpha[i] * alphaValue;
+			tmpColor.a = baseSpriteDefaultAlpha[i] * alphaValue;
 			baseSpriteList[i].color = tmpColor;			
 		}
 	}

@@ -225,27 +225,26 @@ public class Game : MonoBehaviour, IScreen {
 
     void initEnemies(){
         GameObject enemyObject;
-        Transform orbit = enemyOrbit;
 
         // Pool of 37 enemies in the order of the prefab list; ShuffleEnemies mixes the pool before
         // a normal run, so the next spawned type is random.
         for (int i = 0; i < 15; i++){
-            enemyObject = Instantiate(enemiesPrefabs[0], orbit.position, Quaternion.identity) as GameObject;
+            enemyObject = Instantiate(enemiesPrefabs[0], enemyOrbit.position, Quaternion.identity) as GameObject;
             enemyObject.transform.parent = enemyOrbit;
         }
 
         for (int i = 0; i < 10; i++) {
-            enemyObject = Instantiate(enemiesPrefabs[1], orbit.position, Quaternion.identity) as GameObject;
+            enemyObject = Instantiate(enemiesPrefabs[1], enemyOrbit.position, Quaternion.identity) as GameObject;
             enemyObject.transform.parent = enemyOrbit;
         }
 
         for (int i = 0; i < 7; i++) {
-            enemyObject = Instantiate(enemiesPrefabs[2], orbit.position, Quaternion.identity) as GameObject;
+            enemyObject = Instantiate(enemiesPrefabs[2], enemyOrbit.position, Quaternion.identity) as GameObject;
             enemyObject.transform.parent = enemyOrbit;
         }
 
         for (int i = 0; i < 5; i++) {
-            enemyObject = Instantiate(enemiesPrefabs[3], orbit.position, Quaternion.identity) as GameObject;
+            enemyObject = Instantiate(enemiesPrefabs[3], enemyOrbit.position, Quaternion.identity) as GameObject;
             enemyObject.transform.parent = enemyOrbit;
         }
 

@@ -45,8 +45,8 @@ public class hangarItem : MonoBehaviour {
 	void Update () {
 		// Example: at x=0 scale is 1; at |x|=1500 it is 0.5. Opacity falls faster: 0.5 at |x|=650
 		// and 0 at |x|=1300. Both go negative past their max.
-		scale = ((float)scaleMax - Mathf.Abs(_transform.position.x)) / (float)scaleMax;
-		alpha = ((float)alphaMax - Mathf.Abs(_transform.position.x)) / (float)alphaMax;
+		scale = (scaleMax - Mathf.Abs(_transform.position.x)) / scaleMax;
+		alpha = (alphaMax - Mathf.Abs(_transform.position.x)) / alphaMax;
 		_transform.localScale = new Vector3(scale, scale, 1.0f);
 		alphaControl.setAlpha(alpha);
 	}

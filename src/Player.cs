@@ -27,7 +27,7 @@ public class Player : MonoBehaviour
 	void Awake ()
 	{
 		_transform = transform;
-		game = X.i.gameObj.gameObject.GetComponent <Game> ();
+		game = X.i.gameObj.GetComponent <Game> ();
 	}
 	
 	void OnEnable ()

@@ -25,11 +25,11 @@ public class tk2dAlphaControl : MonoBehaviour {
 		textMeshList = new List<tk2dTextMesh>();
 		
 		// On one object a sprite takes precedence; a text mesh counts only without one.
-		if(transform.gameObject.GetComponent<tk2dBaseSprite>()) {
-			baseSpriteList.Add(transform.gameObject.GetComponent<tk2dBaseSprite>());
+		if(gameObject.GetComponent<tk2dBaseSprite>()) {
+			baseSpriteList.Add(gameObject.GetComponent<tk2dBaseSprite>());
 		}
-		else if(transform.gameObject.GetComponent<tk2dTextMesh>()) {
-			textMeshList.Add(transform.gameObject.GetComponent<tk2dTextMesh>());
+		else if(gameObject.GetComponent<tk2dTextMesh>()) {
+			textMeshList.Add(gameObject.GetComponent<tk2dTextMesh>());
 		}
 		
 		getComponentsFromChildren(transform);

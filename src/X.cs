@@ -376,7 +376,6 @@ public class X : MonoBehaviour {
 			X3 = (bool)formatter.Deserialize(stream);
 			X5 = (bool)formatter.Deserialize(stream);	
 			showTutorial = (bool)formatter.Deserialize(stream);	
-			stream.Close();
 			return true;
 		} 
 		return false;
